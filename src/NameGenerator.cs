@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+using System.IO;
+using TMPro;
+using UnityEngine;
+
+public class NameGenerator : MonoBehaviour
+{
+    public List<string> firstnames;
+    public List<string> surnames;
+    public List<string> fullName;
+    public string enemyName;
+
+    public TextMeshProUGUI playerName;
+    public TextAsset nameText;
+
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        SetupNames();
+        
+
+    }
+    
+    public void SetupNames()
+    {
+        string[] fullNames = nameText.text.Split(new[] { '\n' });
+
+        for(int i =0; i < fullNames.Length; i++)
+        {
+            fullName.Add(fullNames[i]);
+        }
+
+        int value = Random.Range(0, fullName.Count);
+        playerName.text = fullName[value].ToString();
+        enemyName = fullName[value];
+
+    }
+      static void ReadString()
+    {
+      StreamReader reader = new StreamReader("Assets/Resources/playernames.txt");
+     
+        reader.Close();
+
+    }
+
+    string generateName()
+    {
+
+        string firstname = firstnames[Random.Range(0, firstnames.Count)];
+        string sruname = surnames[Random.Range(0, surnames.Count)];
+
+        string fullName = firstname + " " + sruname;
+        playerName.text = fullName.ToString();
+        return fullName;
+    }
+
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PositionMe : MonoBehaviour
+{
+    public Transform mytrans;
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+}
