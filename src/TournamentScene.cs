@@ -37,6 +37,7 @@ public class TournamentScene : MonoBehaviour
 
     void Tournament()
     {
+        WinScene();
     }
 
     /// <summary>

@@ -15,7 +15,7 @@ public class WinLostMessage : MonoBehaviour
         int random = Random.Range(0, texts.Length);
 		text = texts[random];
 
-        text = texts.ToString() + text;
+        textField.text = text;
 	}
 	// Update is called once per frame
 	void Update()

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Dalmevan.Sauce.Debugger;
 
 namespace Dalmevan.Sauce.Internal.Ads
 {

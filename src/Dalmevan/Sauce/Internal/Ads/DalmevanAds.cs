@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Facebook.Unity;
 using Dalmevan.Sauce.Internal.Analytics;
 using UnityEngine;
 using Dalmevan.Sauce.Internal.Ads.MopubMediation;

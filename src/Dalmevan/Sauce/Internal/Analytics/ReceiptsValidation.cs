@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Purchasing.Security;
 
 namespace Dalmevan.Sauce.Internal.Analytics
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Facebook.Unity;
 using UnityEngine;
 using Dalmevan.Sauce.Internal.GDPR;
-using Dalmevan.Sauce.Internal.XPromo;
 
 namespace Dalmevan.Sauce.Internal.Analytics.Trackers
 {

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BallConstantForce : MonoBehaviour
+{
+    public GameObject normalBall;
+    public GameObject fireBall;
+}
