@@ -31,7 +31,13 @@ public static class Scenes
 
     public static void Register()
     {
-        SceneManager.sceneLoaded += (scene, mode) => Build(scene.buildIndex);
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+        SceneManager.sceneLoaded += OnSceneLoaded;
+    }
+
+    static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        Build(scene.buildIndex);
     }
 
     public static void Build(int index)
