@@ -10,7 +10,8 @@ namespace UnityEngine.Networking
 {
     public class UnityWebRequest
     {
-        private static readonly HttpClient Client = new HttpClient();
+        // As a device does, a connection (its name lookup included) gives up after a while.
+        private static readonly HttpClient Client = new HttpClient(new SocketsHttpHandler { ConnectTimeout = TimeSpan.FromSeconds(10) });
         private readonly Dictionary<string, string> _headers = new Dictionary<string, string>();
 
         public string url { get; set; }

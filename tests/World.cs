@@ -19,7 +19,7 @@ public abstract class World
     {
         EngineHost.Reset();
         UnityEngine.Random.InitState(7);
-        var types = typeof(GameManager).Assembly.GetTypes().Concat(new[] { typeof(MoPubManager), typeof(MoPubAndroid) });
+        var types = typeof(GameManager).Assembly.GetTypes().Concat(new[] { typeof(MoPubManager), typeof(MoPubAndroid), typeof(Dalmevan.Sauce.Internal.DalmevanPremium), typeof(Dalmevan.Sauce.Internal.IAP.DalmevanIAP) });
         foreach (Type type in types.Where(t => !t.IsDefined(typeof(CompilerGeneratedAttribute)) && !t.IsGenericTypeDefinition))
         {
             foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
