@@ -14,11 +14,10 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1f;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            velocity += mode == ForceMode.Impulse ? force / mass : force * Time.deltaTime / mass;
+            velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
         }
     }
 
@@ -29,7 +28,6 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public float radius = 0.5f;
     }
 
     public struct ContactPoint
@@ -163,14 +161,6 @@ namespace UnityEngine
     /// <summary>Remembers the clip it last played; there is no sound output.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f;
-
-        public void Play()
-        {
-            lastPlayed = clip;
-        }
-
         public void PlayOneShot(AudioClip oneShot)
         {
             lastPlayed = oneShot;
@@ -190,10 +180,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class SpaceAttribute : Attribute
     {
-        public SpaceAttribute()
-        {
-        }
-
         public SpaceAttribute(float height)
         {
         }

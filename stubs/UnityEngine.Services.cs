@@ -8,7 +8,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
@@ -18,7 +17,6 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             unscaledTime += dt;
             time += deltaTime;
@@ -26,7 +24,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0;
+            deltaTime = time = unscaledTime = 0;
             frameCount = 0;
             timeScale = 1f;
         }
@@ -47,8 +45,6 @@ namespace UnityEngine
         static readonly HashSet<object> pending = new HashSet<object>();
         static readonly HashSet<object> down = new HashSet<object>();
         static readonly HashSet<object> up = new HashSet<object>();
-
-        public static Vector3 mousePosition;
 
         /// <summary>The host presses the mouse button for the next frame; it is released the frame after.</summary>
         public static void PressMouseButton(int button)
@@ -108,18 +104,11 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static void SetInt(string key, int value) => values[key] = value;
-        public static void SetFloat(string key, float value) => values[key] = value;
         public static void SetString(string key, string value) => values[key] = value;
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
-
-        public static void Save()
-        {
-        }
     }
 
     public static class Random
@@ -140,8 +129,6 @@ namespace UnityEngine
         {
             return minInclusive + (float)generator.NextDouble() * (maxInclusive - minInclusive);
         }
-
-        public static float value => (float)generator.NextDouble();
     }
 
     public static class Debug
