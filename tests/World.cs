@@ -52,7 +52,8 @@ public abstract class World
     /// <summary>Sends a physics message, as the engine does when a collider touches another.</summary>
     protected static void Touch(Component target, string message, GameObject other)
     {
-        target.SendMessage(message, message.Contains("Collision") ? new Collision(other.GetComponent<Collider>() ?? other.AddComponent<Collider>()) : other.GetComponent<Collider>() ?? other.AddComponent<Collider>());
+        Collider collider = other.GetComponent<Collider>() ?? other.AddComponent<Collider>();
+        target.SendMessage(message, message.Contains("Collision") ? new Collision(collider) : (object)collider);
     }
 
     protected static void Tap()
