@@ -137,7 +137,9 @@ public static class Scenes
             new BallInfo { ballModel = new GameObject("Gold"), ballFeverModel = new GameObject("GoldFever"), ballName = "Gold", needToUnlock = true, unlockType = BallInfo.UnlockWay.CurrencyUnlock, skinCurrencyUnlock = 40 }
         };
         Shop._shopMenu = Wake(Add<ShopMenu>("ShopMenu"));
-        Shop._shopMenu.customCharacterButtons = new GameObject[0];
+        Shop._shopMenu.customCharacterButtons = new[] { new GameObject("CustomSkinButton"), new GameObject("HatButton"), new GameObject("GlassesButton") };
+        Shop.notificationIcon = new GameObject("NotificationIcon");
+        Shop.notificationIcon.SetActive(false);
         Shop.currentCharacter = new GameObject("Character", typeof(Animator));
         foreach (var scroll in new[] { "scrollIndexCharaters", "scrollIndexBall", "scrollIndexGlasses", "scrollIndexHats" })
         {
@@ -192,7 +194,8 @@ public static class Scenes
     static void BuildTournament()
     {
         var list = Add<NewTournamentList>("NewTournamentList");
-        for (int i = 0; i < 10; i++)
+        // As many opponents as the tournament reads before it resets at 99 wins.
+        for (int i = 0; i < 100; i++)
         {
             list.newtournamentModels.Add(new NewTournamentInfo { enemyModel = BlankScene.Prefab("Enemy" + i, typeof(Animator)), enemyName = "Opponent " + (i + 1) });
         }

@@ -128,9 +128,12 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.SetInt("totalJumps", totalJumps);
     }
 
+    // Its only caller is the smash at the net, so each call counts one smash too.
     public void IncreaseDollarAmount(int amount)
     {
         currencyDollars += amount;
+        smatches++;
+        PlayerPrefs.SetInt("smatches", smatches);
         PlayerPrefs.SetInt("currencyDollars", currencyDollars);
         PlayerPrefs.SetInt("dollarsInThisGame", PlayerPrefs.GetInt("dollarsInThisGame") + amount);
         SetCurrentDollarAmoun();

@@ -57,6 +57,7 @@ public class GameplayTests : World
         Tap();
         Assert.Equal("Jump", Scenes.Player.anim.state);
         Assert.Equal(7, Scenes.Game.currencyDollars);
+        Assert.Equal(2, PlayerPrefs.GetInt("smatches"));
     }
 
     [Fact]

@@ -121,10 +121,10 @@ public class SdkTests : World, IDisposable
         Load(0);
         EngineHost.RunSeconds(0.5f);
         MoPubManager.OnInterstitialDismissedEvent += adUnit => shown++;
-        DalmevanAds.SetInterstitialAdsDisplayConditions(30, 30, 3);
+        DalmevanAds.SetInterstitialAdsDisplayConditions(3, 60, 3);
 
         show();
-        EngineHost.RunSeconds(29.5f, 0.5f);
+        EngineHost.RunSeconds(2.5f, 0.5f);
         show();
         Assert.Equal(0, shown);
         EngineHost.RunSeconds(1f, 0.5f);
@@ -187,6 +187,7 @@ public class SdkTests : World, IDisposable
         DalmevanAds.SetInterstitialAdsDisplayConditions(0, 30, 3);
         Load(0);
         EngineHost.RunSeconds(0.5f);
+        DalmevanAds.ShowInterstitial(null);
         DalmevanAds.OnGamePlayed();
         DalmevanAds.OnGamePlayed();
         string state = DalmevanAds.GetAdConditionsState();
@@ -202,6 +203,7 @@ public class SdkTests : World, IDisposable
 
         int banners = 0, completed = 0;
         MoPubManager.OnAdLoadedEvent += (adUnit, h) => banners++;
+        EngineHost.RunSeconds(1.5f);
         Assert.True(DalmevanAds.IsInterstitialAvailable());
         DalmevanAds.DisableBannerAndInterstitial();
         Assert.False(DalmevanAds.IsInterstitialAvailable());

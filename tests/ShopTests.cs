@@ -21,6 +21,7 @@ public class ShopTests : World
         Assert.Equal(new[] { 50, 1, 40, 1, 30, 20 }, new[] { "skinCurrencyUnlock2", "needToUnlock1", "ballCurrencyUnlock2",
             "customSkinModelsneedToUnlock1", "hatsCurrencyUnlock1", "glassesCurrencyUnlock1" }.Select(k => PlayerPrefs.GetInt(k)));
         Assert.True(PlayerPrefs.GetInt("firstTime") > 0);
+        Assert.False(Shop.notificationIcon.activeSelf);
         Assert.Equal("Ninja(Clone)", Shop.currentCharacter.name);
         Assert.Same(Shop.skinParent.transform, Shop.currentCharacter.transform.parent);
         Assert.Equal("Ninja", Shop.playerName.text);
@@ -59,6 +60,7 @@ public class ShopTests : World
         Assert.Equal("Thunder", Shop.playerName.text);
         Assert.True(Shop.watchRVButton.activeSelf);
         Assert.False(Shop.selectCharacterButton.activeSelf || Shop.unlockButtonCharacterSkinModelsPaid.activeSelf);
+        Assert.Equal(0, Shop._shopMenu.customCharacterButtons.Count(b => b.activeSelf));
         Shop.NextCharacter(2);
         Assert.True(Shop.unlockButtonCharacterSkinModelsPaid.activeSelf);
         Assert.False(Shop.watchRVButton.activeSelf || Shop.selectCharacterButton.activeSelf);
@@ -66,6 +68,7 @@ public class ShopTests : World
         Shop.NextCharacter(0);
         Assert.True(Shop.selectedCharacterButton.activeSelf);
         Assert.Equal("Rookie(Clone)", Shop.currentCharacter.name);
+        Assert.Equal(3, Shop._shopMenu.customCharacterButtons.Count(b => b.activeSelf));
         Assert.Equal("Cap(Clone)", Hat);
 
         Shop.NextCustomSkin(1);
@@ -232,7 +235,6 @@ public class ShopTests : World
             PlayerPrefs.SetInt(key, value);
             Load(1);
         }
-        Shop.notificationIcon.SetActive(false);
         EngineHost.Frame();
         bool unlocked = progress == "";
         Assert.Equal(unlocked, !Shop.skinModels[3].needToUnlock);

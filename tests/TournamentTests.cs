@@ -44,7 +44,7 @@ public class TournamentTests : World
 
     [Theory]
     [InlineData(3, 99, 1, 0)]
-    [InlineData(5, 6, 1, 5)]
+    [InlineData(5, 96, 1, 95)]
     [InlineData(4, 7, 2, 5)]
     [InlineData(3, 8, 3, 5)]
     [InlineData(2, 9, 4, 5)]

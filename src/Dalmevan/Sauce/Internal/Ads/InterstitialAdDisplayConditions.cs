@@ -3,9 +3,9 @@ using UnityEngine;
 namespace Dalmevan.Sauce.Internal.Ads
 {
     /// <summary>
-    /// When an interstitial may show: always only once delayBeforeFirst seconds have passed since
-    /// these conditions were made, and then once delayBetween seconds have passed since the last
-    /// ad (interstitial or rewarded video, or since the start when there was none) or
+    /// When an interstitial may show: until the first interstitial has shown, only once
+    /// delayBeforeFirst seconds have passed since these conditions were made; after it, once
+    /// delayBetween seconds have passed since the last ad (interstitial or rewarded video) or
     /// maxGamesBetween games were played since the last interstitial (0 turns the games rule
     /// off). The default has no delays, so it is always met. Time is the engine's real time.
     /// </summary>
@@ -18,6 +18,7 @@ namespace Dalmevan.Sauce.Internal.Ads
         private readonly float _startTime;
         private float _lastAdTime;
         private int _gamesSinceLastInterstitial;
+        private bool _interstitialDisplayed;
 
         public InterstitialAdDisplayConditions() : this(0, 0, 0)
         {
@@ -35,9 +36,9 @@ namespace Dalmevan.Sauce.Internal.Ads
         public bool AreConditionsMet()
         {
             float now = Time.realtimeSinceStartup;
-            if (now - _startTime < _delayBeforeFirst)
+            if (!_interstitialDisplayed)
             {
-                return false;
+                return now - _startTime >= _delayBeforeFirst;
             }
             return now - _lastAdTime >= _delayBetween
                    || (_maxGamesBetween > 0 && _gamesSinceLastInterstitial >= _maxGamesBetween);
@@ -47,6 +48,7 @@ namespace Dalmevan.Sauce.Internal.Ads
         {
             _lastAdTime = Time.realtimeSinceStartup;
             _gamesSinceLastInterstitial = 0;
+            _interstitialDisplayed = true;
         }
 
         public void RewardedVideoDisplayed(bool rewarded)
