@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using Dalmevan.Sauce;
 using Dalmevan.Sauce.Internal.Ads;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

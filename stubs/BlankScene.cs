@@ -1,7 +1,6 @@
 // Stand-in for a scene's wiring: where the engine would load objects and art assigned in the
 // editor, this fills a component's unassigned object fields with blank placeholders.
 using System;
-using System.Collections;
 using System.Reflection;
 
 namespace UnityEngine
@@ -9,31 +8,17 @@ namespace UnityEngine
     public static class BlankScene
     {
         /// <summary>
-        /// Gives every null inspector field of an object type (and every null slot of an assigned
-        /// array or list) a blank placeholder named after the field; returns the component.
+        /// Gives every null inspector field of an object type a blank placeholder named after the
+        /// field; returns the component.
         /// </summary>
         public static T Fill<T>(T component) where T : Component
         {
             foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 object value = field.GetValue(component);
-                if (value == null || value is Object o && o == null)
+                if ((value == null || value is Object o && o == null) && typeof(Object).IsAssignableFrom(field.FieldType))
                 {
-                    if (typeof(Object).IsAssignableFrom(field.FieldType))
-                    {
-                        field.SetValue(component, Blank(field.FieldType, field.Name));
-                    }
-                }
-                else if (value is IList list && !(value is string))
-                {
-                    Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
-                    for (int i = 0; i < list.Count && typeof(Object).IsAssignableFrom(element); i++)
-                    {
-                        if (list[i] == null)
-                        {
-                            list[i] = Blank(element, field.Name + i);
-                        }
-                    }
+                    field.SetValue(component, Blank(field.FieldType, field.Name));
                 }
             }
             return component;
@@ -73,10 +58,6 @@ namespace UnityEngine
             {
                 var go = new GameObject(name, type);
                 return go.GetComponent(type);
-            }
-            if (type == typeof(TextAsset))
-            {
-                return new TextAsset("") { name = name };
             }
             var asset = (Object)Activator.CreateInstance(type);
             asset.name = name;

@@ -51,7 +51,6 @@ namespace UnityEngine
 
         public Collider other => collider;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public class Animator : Behaviour
@@ -115,7 +114,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
     }
 

@@ -9,8 +9,7 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
+        public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
 
@@ -18,13 +17,13 @@ namespace UnityEngine
         {
             frameCount++;
             deltaTime = dt * timeScale;
-            unscaledTime += dt;
+            realtimeSinceStartup += dt;
             time += deltaTime;
         }
 
         internal static void Reset()
         {
-            deltaTime = time = unscaledTime = 0;
+            deltaTime = time = realtimeSinceStartup = 0;
             frameCount = 0;
             timeScale = 1f;
         }
@@ -32,7 +31,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         B,
         C,
         H,
@@ -176,8 +174,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public struct Scene
@@ -189,7 +186,6 @@ namespace UnityEngine.SceneManagement
     {
         static Scene active = new Scene { buildIndex = -1 };
         static int pending = -1;
-        static AsyncOperation pendingOperation;
 
         /// <summary>Raised once a scene is active; the host builds the scene's objects here.</summary>
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
@@ -208,8 +204,7 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
             LoadScene(sceneBuildIndex);
-            pendingOperation = new AsyncOperation();
-            return pendingOperation;
+            return new AsyncOperation();
         }
 
         internal static void RunPendingLoad()
@@ -223,18 +218,12 @@ namespace UnityEngine.SceneManagement
             EngineHost.DropSceneObjects();
             active = new Scene { buildIndex = index };
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
-            if (pendingOperation != null)
-            {
-                pendingOperation.isDone = true;
-                pendingOperation = null;
-            }
         }
 
         internal static void Reset()
         {
             active = new Scene { buildIndex = -1 };
             pending = -1;
-            pendingOperation = null;
             sceneLoaded = null;
         }
     }

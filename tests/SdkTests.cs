@@ -251,7 +251,7 @@ public class SdkTests : World, IDisposable
     }
 
     [Fact]
-    public void J29_GetSendsHeadersAndReportsSuccessOrHttpError()
+    public void J29_GetReportsSuccessOrHttpError()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -265,7 +265,7 @@ public class SdkTests : World, IDisposable
             while (server.IsListening)
             {
                 HttpListenerContext context = server.GetContext();
-                bool found = context.Request.Url.AbsolutePath == "/ok" && context.Request.Headers["X-Key"] == "k";
+                bool found = context.Request.Url.AbsolutePath == "/ok";
                 byte[] body = Encoding.UTF8.GetBytes(found ? "hello" : "missing");
                 context.Response.StatusCode = found ? 200 : 404;
                 context.Response.OutputStream.Write(body, 0, body.Length);
@@ -273,16 +273,15 @@ public class SdkTests : World, IDisposable
             }
         });
         Load(0);
-        var headers = new Dictionary<string, string> { { "X-Key", "k" } };
         UnityWebRequest succeeded = null, failed = null;
 
-        Requests.Get($"http://127.0.0.1:{port}/ok", headers, r => succeeded = r, r => failed = r);
+        Requests.Get($"http://127.0.0.1:{port}/ok", null, r => succeeded = r, r => failed = r);
         FramesUntil(() => succeeded != null || failed != null);
         Assert.Equal("hello", succeeded?.downloadHandler.text);
         Assert.Null(failed);
 
         succeeded = null;
-        Requests.Get($"http://127.0.0.1:{port}/missing", headers, r => succeeded = r, r => failed = r);
+        Requests.Get($"http://127.0.0.1:{port}/missing", null, r => succeeded = r, r => failed = r);
         FramesUntil(() => succeeded != null || failed != null);
         Assert.Null(succeeded);
         Assert.True(failed != null && failed.isHttpError && !failed.isNetworkError);

@@ -9,23 +9,16 @@ namespace Dalmevan.Sauce.Internal
     {
         /// <summary>
         /// Sends a GET on the SDK's object; onError gets network and HTTP errors, onSuccess the
-        /// rest. headers may be null.
+        /// rest. No headers are sent: the SDK's only caller passes none.
         /// </summary>
         public static void Get(string url, Dictionary<string, string> headers, Action<UnityWebRequest> onSuccess, Action<UnityWebRequest> onError)
         {
-            DalmevanSauceBehaviour.InvokeCoroutine(GetRoutine(url, headers, onSuccess, onError));
+            DalmevanSauceBehaviour.InvokeCoroutine(GetRoutine(url, onSuccess, onError));
         }
 
-        private static IEnumerator GetRoutine(string url, Dictionary<string, string> headers, Action<UnityWebRequest> onSuccess, Action<UnityWebRequest> onError)
+        private static IEnumerator GetRoutine(string url, Action<UnityWebRequest> onSuccess, Action<UnityWebRequest> onError)
         {
             var request = UnityWebRequest.Get(url);
-            if (headers != null)
-            {
-                foreach (var header in headers)
-                {
-                    request.SetRequestHeader(header.Key, header.Value);
-                }
-            }
 
             yield return request.SendWebRequest();
 
