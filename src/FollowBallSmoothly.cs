@@ -51,7 +51,7 @@ public class FollowBallSmoothly : MonoBehaviour
                 offset = Random.Range(GameManager._theGamemanagerInstance.minOffsetHardness, GameManager._theGamemanagerInstance.maxOffsetHardness);
             }
 
-            timer -= waitTime;
+            timer = 0;
         }
 
         Vector3 targetPosition = new Vector3(target.transform.position.x - offset, transform.position.y, target.transform.position.z);

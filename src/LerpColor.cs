@@ -42,9 +42,9 @@ public class LerpColor : MonoBehaviour {
         {
             Debug.Log("start lerp color ignorisem debug color = false");
             PlayerPrefs.GetString("setHexBackgroundColor");
-            if (ColorUtility.TryParseHtmlString(PlayerPrefs.GetString("setHexBackgroundColor"), out debugColor))
+            if (ColorUtility.TryParseHtmlString(PlayerPrefs.GetString("setHexBackgroundColor"), out Color parsedColor))
             {
-                debugColor = debugColor;
+                debugColor = parsedColor;
                 currentColor = debugColor;
 
             }

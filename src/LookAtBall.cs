@@ -12,7 +12,7 @@ public class LookAtBall : MonoBehaviour
 
 	public void TryToFindTarget()
 	{
-		target = GetComponent<Transform>();
+		target = GameObject.FindWithTag("Ball").transform;
 	}
 
 	private void Update()

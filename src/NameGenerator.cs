@@ -24,7 +24,7 @@ public class NameGenerator : MonoBehaviour
     
     public void SetupNames()
     {
-        string[] fullNames = nameText.text.Split(new[] { '\n' });
+        string[] fullNames = nameText.text.Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 
         for(int i =0; i < fullNames.Length; i++)
         {

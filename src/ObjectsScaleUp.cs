@@ -15,11 +15,13 @@ public class ObjectsScaleUp : MonoBehaviour
 
     public void ScaleMeUp()
     {
+        StopAllCoroutines();
         StartCoroutine(scaleUp(LerpTime, ScaleUp));
     }
 
     public void ScaleMeDown()
     {
+        StopAllCoroutines();
         StartCoroutine(scaleDown(LerpTime, ScaleDown));
     }
 
@@ -37,6 +39,7 @@ public class ObjectsScaleUp : MonoBehaviour
             elapsedTime += Time.deltaTime;
             yield return null;
         }
+        transform.localScale = scale;
 
         _coroutineRunning = false;
     }
@@ -55,6 +58,7 @@ public class ObjectsScaleUp : MonoBehaviour
             elapsedTime += Time.deltaTime;
             yield return null;
         }
+        transform.localScale = scale;
 
         _coroutineRunning = false;
     }

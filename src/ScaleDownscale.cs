@@ -42,6 +42,7 @@ public class ScaleDownscale : MonoBehaviour
             elapsedTime += Time.deltaTime;
             yield return null;
         }
+        transform.localScale = currentScale;
 
         StartCoroutine(scaleCube(LerpTime, ScaleTo));
     }

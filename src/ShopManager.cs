@@ -247,14 +247,14 @@ public class ShopManager : MonoBehaviour
                     break;
                 case "Win100matches":
                     skinModels[i].unlockType = ShopSkinsInfo.UnlockWay.Win100matches;
-                    if (GameManager._theGamemanagerInstance.totalWins >= 97)
+                    if (GameManager._theGamemanagerInstance.totalWins >= 100)
                     {
                         AchievementUnlockCheck(i);
                     }
                     break;
                 case "UseSuperSmash50times":
                     skinModels[i].unlockType = ShopSkinsInfo.UnlockWay.UseSuperSmash50times;
-                    if (GameManager._theGamemanagerInstance.smatches >= 2)
+                    if (GameManager._theGamemanagerInstance.smatches >= 50)
                     {
                         Debug.Log("#supersmash 50");
                         AchievementUnlockCheck(i);
@@ -844,8 +844,9 @@ public class ShopManager : MonoBehaviour
                 unlockButtoncustomHatsModels.SetActive(false);
                 watchRVcustomHatsModelsButton.SetActive(false);
                 selectcustomHatsModelsButton.SetActive(false);
-                unlockRuleTextcustomHatsModels.text = "sranjevic";
+                unlockRuleTextcustomHatsModels.text = "";
                 unlockButtonHatModelsPaid.SetActive(true);
+                unlockDollarsHatsDescription.text = customHatsModels[currentCustomHat].unlockRuleText + " " + customHatsModels[currentCustomHat].skinCurrencyUnlock.ToString("C0");
             }
             Debug.Log("usao sam ovde ali sam nesto usrao 3");
         }
@@ -1241,7 +1242,7 @@ public class ShopManager : MonoBehaviour
         currentCharaterSkin = PlayerPrefs.GetInt("currentCharaterSkin");
         currentCustomCharacterSkin = PlayerPrefs.GetInt("currentCustomCharacterSkin");
 
-        GameObject currentSkin = Instantiate(skinModels[currentCharaterSkin].playerModel);
+        GameObject currentSkin = Instantiate(currentCharaterSkin == 0 ? customSkinModels[currentCustomCharacterSkin].playerModel : skinModels[currentCharaterSkin].playerModel);
         currentSkin.transform.parent = randomParent.transform;
         currentSkin.transform.localPosition = new Vector3(-4.7f, -0.6f, -2.57f);
         currentSkin.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);

@@ -8,8 +8,8 @@ public class TouchScale : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Shrinks on both press and release. X and y drop 0.1 each time, while z drops 0.1 ×
-        // deltaTime × speed, so z depends on frame rate.
+        // Shrinks on press and grows back on release. X and y change by 0.1, while z changes by
+        // 0.1 × deltaTime × speed, so z depends on frame rate.
         if (Input.GetMouseButtonDown(0))
         {
             transform.localScale += new Vector3(-0.1f, -0.1f, -.1f * (Time.deltaTime * speed));
@@ -17,7 +17,7 @@ public class TouchScale : MonoBehaviour
 
         if (Input.GetMouseButtonUp(0))
         {
-            transform.localScale += new Vector3(-0.1f, -0.1f, -.1f * (Time.deltaTime * speed));
+            transform.localScale += new Vector3(0.1f, 0.1f, .1f * (Time.deltaTime * speed));
         }
     }
 

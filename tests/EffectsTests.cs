@@ -159,13 +159,22 @@ public class EffectsTests : World
         Assert.InRange(thrown.GetComponent<Rigidbody>().velocity.y, 50, 299);
         Assert.Equal(2, rope.lineRenderer.positionCount);
         Assert.Equal(new Vector3(1, 2, 3), rope.lineRenderer.GetPosition(1));
+        Assert.Equal(new Vector3(0.9f, 0.9f, 0.9f), squeeze.transform.localScale);
         EngineHost.Frame();
-        Assert.Equal(new Vector3(0.8f, 0.8f, 0.8f), squeeze.transform.localScale);
+        Assert.Equal(Vector3.one, squeeze.transform.localScale);
         EngineHost.RunSeconds(0.45f);
         Assert.InRange(pulse.transform.localScale.x, 2.5f, 3f);
         EngineHost.RunSeconds(0.5f);
         Assert.InRange(pulse.transform.localScale.x, 1f, 1.3f);
         Assert.InRange(grow.transform.localScale.x, 1.9f, 2f);
+        // Each pulse comes back to the starting scale, so later pulses don't drift upward.
+        float smallest = 3;
+        for (int frame = 0; frame < 300; frame++)
+        {
+            EngineHost.Frame();
+            smallest = Mathf.Min(smallest, pulse.transform.localScale.x);
+        }
+        Assert.Equal(1f, smallest, 3);
     }
 
     [Fact]

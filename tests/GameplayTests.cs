@@ -137,7 +137,7 @@ public class GameplayTests : World
             r.from = -120;
             r.RotateBackTrigger = Rig.Hidden("RotateBack");
         });
-        var looker = Rig.Make<LookAtBall>(l => l.target = Scenes.Ball.transform);
+        var looker = Rig.Make<LookAtBall>(l => l.TryToFindTarget());
         var rotateTo = Rig.Tagged("RotateTo");
         EngineHost.Frame();
         Assert.True(Quaternion.Angle(turner.transform.rotation, Quaternion.Euler(0, -120, 0)) < 1);

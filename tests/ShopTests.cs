@@ -82,7 +82,12 @@ public class ShopTests : World
         Shop.NextGlasses(2);
         Assert.Equal("Goggles", Shop.playerName.text);
         Assert.True(Shop.watchRVcustomGlassesModelsButton.activeSelf);
+        // A current hat still locked behind dollars shows its price.
+        Shop.currentCustomHat = 1;
+        Shop.unlockDollarsHatsDescription.text = "";
         Shop.NextBall(1);
+        Assert.Equal("", Shop.unlockRuleTextcustomHatsModels.text);
+        Assert.Contains("30", Shop.unlockDollarsHatsDescription.text);
         Assert.True(Shop.watchRVBallButton.activeSelf && Shop.ballSkins[1].ballModel.activeSelf && !Shop.ballSkins[0].ballModel.activeSelf);
         Assert.False(Shop.selectBallButton.activeSelf || Shop.selectedBallButton.activeSelf);
         Shop.NextBall(0);
@@ -215,6 +220,7 @@ public class ShopTests : World
     [InlineData("Win10matches", "totalWins", 10, "")]
     [InlineData("Win20matches", "totalWins", 19, "19/20")]
     [InlineData("Jump500times", "totalJumps", 500, "")]
+    [InlineData("UseSuperSmash50times", "smatches", 2, "2/50")]
     [InlineData("UseSuperSmash100times", "smatches", 99, "99/100")]
     public void J19_AchievementsUnlockAtLoadOrShowProgress(string rule, string key, int value, string progress)
     {
