@@ -274,8 +274,7 @@ namespace Dalmevan.Sauce.Internal.Ads
 				DalmevanLog.Log(TAG, "Banner is already showing");
 				return;
 			}
-			// Set before Show. The callback is added with += and never removed here, so each
-			// successful call adds one more handler.
+			// Set before Show. The callback is added with += and removed when the banner hides.
 			_bannerShown = true;
 
 			if (onBannerDisplayed != null)
@@ -312,6 +311,7 @@ namespace Dalmevan.Sauce.Internal.Ads
 				return;
 			}
 			_bannerShown = false;
+			_bannerAd.OnAdShown = null;
 			
 			DalmevanLog.Log(TAG, "Hiding banner ...");
 			_bannerAd.Hide();
@@ -431,6 +431,7 @@ namespace Dalmevan.Sauce.Internal.Ads
 			{
 				_bannerAd.Destroy();
 				_bannerAd = null;
+				_bannerShown = false;
 			}
 			if (string.IsNullOrEmpty(adUnit))
 			{
@@ -489,6 +490,7 @@ namespace Dalmevan.Sauce.Internal.Ads
             {
                 _bannerAd.Destroy();
                 _bannerAd = null;
+                _bannerShown = false;
             }
             if (_interstitialAd != null)
             {

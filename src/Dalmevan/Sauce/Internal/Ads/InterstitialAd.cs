@@ -6,7 +6,7 @@ namespace Dalmevan.Sauce.Internal.Ads
     /// <summary>
     /// Base interstitial. Subclasses override Fetch, Show and the event hooks, and report back
     /// through the protected callbacks. IsLoaded is true only between a successful load and the
-    /// next fetch or close.
+    /// next fetch, close or expiry.
     /// </summary>
     public class InterstitialAd
     {
@@ -127,6 +127,7 @@ namespace Dalmevan.Sauce.Internal.Ads
         protected void OnAdExpiredCallback()
         {
             DebugLog("OnAdExpiredCallback");
+            _loaded = false;
             AutoFetch();
         }
 

@@ -136,6 +136,7 @@ namespace Dalmevan.Sauce.Internal.Ads
         {
             DebugLog("OnAdExpiredCallback");
             // Expiry reloads the ad without calling OnComplete.
+            _loaded = false;
             AutoFetch();
         }
 

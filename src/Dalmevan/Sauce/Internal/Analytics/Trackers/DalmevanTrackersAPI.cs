@@ -65,7 +65,7 @@ namespace Dalmevan.Sauce.Internal.Analytics.Trackers
             foreach (var parameter in parameters)
             {
                 if(!string.IsNullOrEmpty(parameter.Key))
-                    final += $"&{parameter.Key}={parameter.Value}";
+                    final += $"&{parameter.Key}={System.Net.WebUtility.UrlEncode(parameter.Value)}";
             }
             return final;
         }
