@@ -968,10 +968,10 @@ public class ShopManager : MonoBehaviour
         }
     }
 
-    void UnlockRandomCharacterVideoWatched(bool obj)
+    void UnlockRandomCharacterVideoWatched(bool rewarded)
     {
-        Debug.Log("video completed " + obj);
-        if (obj)
+        Debug.Log("video completed " + rewarded);
+        if (rewarded)
         {
             WathedVideoForRandomCharacterUnlock();
         }
@@ -981,44 +981,44 @@ public class ShopManager : MonoBehaviour
         }
     }
 
-    void UnlockVideoWatched(bool obj)
+    void UnlockVideoWatched(bool rewarded)
     {
-        Debug.Log("video completed " + obj);
-        if (obj)
+        Debug.Log("video completed " + rewarded);
+        if (rewarded)
         {
             WatchEdAdToUnlock();
         }
     }
 
-    void UnlockBallVideoWatched(bool obj)
+    void UnlockBallVideoWatched(bool rewarded)
     {
-        Debug.Log("video completed " + obj);
-        if (obj)
+        Debug.Log("video completed " + rewarded);
+        if (rewarded)
         {
             WatchEdAdToUnlockBall();
         }
     }
-    void UnlockCustomSkinVideoWatched(bool obj)
+    void UnlockCustomSkinVideoWatched(bool rewarded)
     {
-        Debug.Log("video completed " + obj);
-        if (obj)
+        Debug.Log("video completed " + rewarded);
+        if (rewarded)
         {
             WatchEdAdToUnlockCustomSkin();
         }
     }
-    void UnlockHatVideoWatched(bool obj)
+    void UnlockHatVideoWatched(bool rewarded)
     {
-        Debug.Log("video completed " + obj);
-        if (obj)
+        Debug.Log("video completed " + rewarded);
+        if (rewarded)
         {
             WatchEdAdToUnlockHat();
         }
     }
 
-    void UnlockGlassesVideoWatched(bool obj)
+    void UnlockGlassesVideoWatched(bool rewarded)
     {
-        Debug.Log("video completed " + obj);
-        if (obj)
+        Debug.Log("video completed " + rewarded);
+        if (rewarded)
         {
             WatchEdAdToUnlockGlasses();
         }
@@ -1040,15 +1040,15 @@ public class ShopManager : MonoBehaviour
     {
         availableSkins.Clear();
 
-        int pomocni = 0;
+        int availableCount = 0;
 
         for (int i = 0; i < skinModels.Count; i++)
         {
             if (skinModels[i].needToUnlock == true)
             {
                 availableSkins.Add(new RandomRewarCustomSkins());
-                availableSkins[pomocni].skinID = i;
-                pomocni = pomocni + 1;
+                availableSkins[availableCount].skinID = i;
+                availableCount = availableCount + 1;
                 Debug.Log("slobodni skinovi su " + i);
             }
         }
@@ -1288,146 +1288,146 @@ public class ShopManager : MonoBehaviour
 
     public void SetupProgress(int i)
     {
-        string agsd = "Locked";
+        string progress = "Locked";
 
         switch (PlayerPrefs.GetString("unlockType" + i))
         {
             case "UnlockRV":
-                agsd = "0/1";
+                progress = "0/1";
                 break;
             case "Day1":
-                agsd = "0/1";
+                progress = "0/1";
                 break;
             case "Day7":
                 GetTime();
                 if (diference < 86400)
                 {
-                    agsd = "0/7";
+                    progress = "0/7";
                 }
                 else if (diference < (86400 * 2))
                 {
-                    agsd = "1/7";
+                    progress = "1/7";
                 }
                 else if (diference < (86400 * 3))
                 {
-                    agsd = "2/7";
+                    progress = "2/7";
                 }
                 else if (diference < (86400 * 4))
                 {
-                    agsd = "3/7";
+                    progress = "3/7";
                 }
                 else if (diference < (86400 * 5))
                 {
-                    agsd = "4/7";
+                    progress = "4/7";
                 }
                 else if (diference < (86400 * 6))
                 {
-                    agsd = "5/7";
+                    progress = "5/7";
                 }
                 else if (diference < (86400 * 7))
                 {
-                    agsd = "6/7";
+                    progress = "6/7";
                 }
                 break;
             case "Day14":
                 GetTime();
                 if (diference < 86400)
                 {
-                    agsd = "0/14";
+                    progress = "0/14";
                 }
                 else if (diference < (86400 * 2))
                 {
-                    agsd = "1/14";
+                    progress = "1/14";
                 }
                 else if (diference < (86400 * 3))
                 {
-                    agsd = "2/14";
+                    progress = "2/14";
                 }
                 else if (diference < (86400 * 4))
                 {
-                    agsd = "3/14";
+                    progress = "3/14";
                 }
                 else if (diference < (86400 * 5))
                 {
-                    agsd = "4/14";
+                    progress = "4/14";
                 }
                 else if (diference < (86400 * 6))
                 {
-                    agsd = "5/14";
+                    progress = "5/14";
                 }
                 else if (diference < (86400 * 7))
                 {
-                    agsd = "6/14";
+                    progress = "6/14";
                 }
                 else if (diference < (86400 * 8))
                 {
-                    agsd = "7/14";
+                    progress = "7/14";
                 }
                 else if (diference < (86400 * 9))
                 {
-                    agsd = "8/14";
+                    progress = "8/14";
                 }
                 else if (diference < (86400 * 10))
                 {
-                    agsd = "9/14";
+                    progress = "9/14";
                 }
                 else if (diference < (86400 * 11))
                 {
-                    agsd = "10/14";
+                    progress = "10/14";
                 }
                 else if (diference < (86400 * 12))
                 {
-                    agsd = "11/14";
+                    progress = "11/14";
                 }
                 else if (diference < (86400 * 13))
                 {
-                    agsd = "12/14";
+                    progress = "12/14";
                 }
                 else if (diference < (86400 * 14))
                 {
-                    agsd = "13/14";
+                    progress = "13/14";
                 }
                 break;
             case "Win10matches":
                 if (GameManager._theGamemanagerInstance.totalWins < 10)
                 {
-                    agsd = GameManager._theGamemanagerInstance.totalWins.ToString() + "/10";
+                    progress = GameManager._theGamemanagerInstance.totalWins.ToString() + "/10";
                 }
                 break;
             case "Win20matches":
                 if (GameManager._theGamemanagerInstance.totalWins < 20)
                 {
-                    agsd = GameManager._theGamemanagerInstance.totalWins.ToString() + "/20";
+                    progress = GameManager._theGamemanagerInstance.totalWins.ToString() + "/20";
                 }
                 break;
             case "Win50matches":
                 if (GameManager._theGamemanagerInstance.totalWins < 50)
                 {
-                    agsd = GameManager._theGamemanagerInstance.totalWins.ToString() + "/50";
+                    progress = GameManager._theGamemanagerInstance.totalWins.ToString() + "/50";
                 }
                 break;
             case "Win100matches":
                 if (GameManager._theGamemanagerInstance.totalWins < 100)
                 {
-                    agsd = GameManager._theGamemanagerInstance.totalWins.ToString() + "/100";
+                    progress = GameManager._theGamemanagerInstance.totalWins.ToString() + "/100";
                 }
                 break;
             case "UseSuperSmash50times":
                 if (GameManager._theGamemanagerInstance.smatches < 50)
                 {
-                    agsd = GameManager._theGamemanagerInstance.smatches.ToString() + "/50";
+                    progress = GameManager._theGamemanagerInstance.smatches.ToString() + "/50";
                 }
                 break;
             case "UseSuperSmash100times":
                 if (GameManager._theGamemanagerInstance.smatches < 100)
                 {
-                    agsd = GameManager._theGamemanagerInstance.smatches.ToString() + "/100";
+                    progress = GameManager._theGamemanagerInstance.smatches.ToString() + "/100";
                 }
                 break;
             case "UseSuperSmash200times":
                 if (GameManager._theGamemanagerInstance.smatches < 200)
                 {
-                    agsd = GameManager._theGamemanagerInstance.smatches.ToString() + "/200";
+                    progress = GameManager._theGamemanagerInstance.smatches.ToString() + "/200";
                 }
                 break;
             case "DefeatSmash":
@@ -1454,27 +1454,27 @@ public class ShopManager : MonoBehaviour
             case "DefeatAllOpponents":
                 if (GameManager._theGamemanagerInstance.totalWins < 99)
                 {
-                    agsd = GameManager._theGamemanagerInstance.totalWins.ToString() + "/100";
+                    progress = GameManager._theGamemanagerInstance.totalWins.ToString() + "/100";
                 }
                 break;
             case "Jump500times":
                 if (GameManager._theGamemanagerInstance.totalJumps < 500)
                 {
-                    agsd = GameManager._theGamemanagerInstance.totalJumps.ToString() + "/500";
+                    progress = GameManager._theGamemanagerInstance.totalJumps.ToString() + "/500";
                 }
                 break;
             case "Jump2000times":
                 if (GameManager._theGamemanagerInstance.totalJumps < 2000)
                 {
-                    agsd = GameManager._theGamemanagerInstance.totalJumps.ToString() + "/2000";
+                    progress = GameManager._theGamemanagerInstance.totalJumps.ToString() + "/2000";
                 }
                 break;
 
             default:
-                agsd = "Locked";
+                progress = "Locked";
                 break;
         }
-        progressionText.text = agsd;
+        progressionText.text = progress;
     }
 
     private void Update()
@@ -1616,13 +1616,13 @@ public class ShopManager : MonoBehaviour
         }
 
         GameObject nextModel = customHatsModels[ID].hatModel;
-        GameObject nextCharacter = Instantiate(nextModel);
-        nextCharacter.transform.parent = currentCharacter.GetComponent<PlayerStuff>().hatsParent.transform;
-        nextCharacter.transform.localPosition = new Vector3(customHatsModels[ID].hatModel.transform.position.x,
+        GameObject nextHat = Instantiate(nextModel);
+        nextHat.transform.parent = currentCharacter.GetComponent<PlayerStuff>().hatsParent.transform;
+        nextHat.transform.localPosition = new Vector3(customHatsModels[ID].hatModel.transform.position.x,
             customHatsModels[ID].hatModel.transform.position.y, customHatsModels[ID].hatModel.transform.position.z);
-        nextCharacter.transform.localRotation = Quaternion.Euler(-90, 0, -90);
-        nextCharacter.transform.localScale = new Vector3(1f, 1f, 1f);
-        nextCharacter.SetActive(true);
+        nextHat.transform.localRotation = Quaternion.Euler(-90, 0, -90);
+        nextHat.transform.localScale = new Vector3(1f, 1f, 1f);
+        nextHat.SetActive(true);
         nextCustomHat = ID;
         if (customHatsModels[ID].needToUnlock == true &&
             customHatsModels[ID].unlockType != CustomHatsInfo.UnlockWay.UnlockRV)
@@ -1674,13 +1674,13 @@ public class ShopManager : MonoBehaviour
         }
 
         GameObject nextModel = customGlassesModels[ID].glassesModel;
-        GameObject nextCharacter = Instantiate(nextModel);
-        nextCharacter.transform.parent = currentCharacter.GetComponent<PlayerStuff>().glassesParent.transform;
-        nextCharacter.transform.localPosition = new Vector3(customGlassesModels[ID].glassesModel.transform.position.x, 
+        GameObject nextGlasses = Instantiate(nextModel);
+        nextGlasses.transform.parent = currentCharacter.GetComponent<PlayerStuff>().glassesParent.transform;
+        nextGlasses.transform.localPosition = new Vector3(customGlassesModels[ID].glassesModel.transform.position.x, 
             customGlassesModels[ID].glassesModel.transform.position.y, customGlassesModels[ID].glassesModel.transform.position.z);
-        nextCharacter.transform.localRotation = Quaternion.Euler(-90, 0, -90);
-        nextCharacter.transform.localScale = new Vector3(1f, 1f, 1f);
-        nextCharacter.SetActive(true);
+        nextGlasses.transform.localRotation = Quaternion.Euler(-90, 0, -90);
+        nextGlasses.transform.localScale = new Vector3(1f, 1f, 1f);
+        nextGlasses.SetActive(true);
         Debug.Log("next Glasses " + ID);
         nextCustomGlasses = ID;
         if (customGlassesModels[ID].needToUnlock == true &&
@@ -1749,26 +1749,26 @@ public class ShopManager : MonoBehaviour
 
     public void EnableHat()
     {
-        int pomocna = PlayerPrefs.GetInt("currentCustomHat");
+        int savedHat = PlayerPrefs.GetInt("currentCustomHat");
 
         foreach (Transform hatInCharacter in currentCharacter.GetComponent<PlayerStuff>().hatsParent)
         {
             Destroy(hatInCharacter.gameObject);
         }
 
-        GameObject nextModel = customHatsModels[pomocna].hatModel;
-        GameObject nextCharacter = Instantiate(nextModel);
-        nextCharacter.transform.parent = currentCharacter.GetComponent<PlayerStuff>().hatsParent.transform;
-        nextCharacter.transform.localPosition = new Vector3(customHatsModels[pomocna].hatModel.transform.position.x,
-            customHatsModels[pomocna].hatModel.transform.position.y, customHatsModels[pomocna].hatModel.transform.position.z);
-        nextCharacter.transform.localRotation = Quaternion.Euler(-90, 0, -90);
-        nextCharacter.transform.localScale = new Vector3(1f, 1f, 1f);
-        nextCharacter.SetActive(true);
+        GameObject nextModel = customHatsModels[savedHat].hatModel;
+        GameObject hat = Instantiate(nextModel);
+        hat.transform.parent = currentCharacter.GetComponent<PlayerStuff>().hatsParent.transform;
+        hat.transform.localPosition = new Vector3(customHatsModels[savedHat].hatModel.transform.position.x,
+            customHatsModels[savedHat].hatModel.transform.position.y, customHatsModels[savedHat].hatModel.transform.position.z);
+        hat.transform.localRotation = Quaternion.Euler(-90, 0, -90);
+        hat.transform.localScale = new Vector3(1f, 1f, 1f);
+        hat.SetActive(true);
     }
 
     public void EnableGlasses()
     {
-        int pomocna = PlayerPrefs.GetInt("currentCustomGlasses");
+        int savedGlasses = PlayerPrefs.GetInt("currentCustomGlasses");
 
         Transform glassesParent = currentCharacter.GetComponent<PlayerStuff>().glassesParent;
         foreach (Transform glassesInCharacter in glassesParent)
@@ -1776,16 +1776,16 @@ public class ShopManager : MonoBehaviour
             Destroy(glassesInCharacter.gameObject);
         }
 
-        GameObject nextModel = customGlassesModels[pomocna].glassesModel;
-        GameObject nextCharacter = Instantiate(nextModel);
-        nextCharacter.transform.parent = currentCharacter.GetComponent<PlayerStuff>().glassesParent.transform;
-        nextCharacter.transform.localPosition = new Vector3(customGlassesModels[pomocna].glassesModel.transform.position.x,
-            customGlassesModels[pomocna].glassesModel.transform.position.y, customGlassesModels[pomocna].glassesModel.transform.position.z);
-        nextCharacter.transform.localRotation = Quaternion.Euler(-90, 0, -90);
-        nextCharacter.transform.localScale = new Vector3(1f, 1f, 1f);
-        nextCharacter.SetActive(true);
+        GameObject nextModel = customGlassesModels[savedGlasses].glassesModel;
+        GameObject glasses = Instantiate(nextModel);
+        glasses.transform.parent = currentCharacter.GetComponent<PlayerStuff>().glassesParent.transform;
+        glasses.transform.localPosition = new Vector3(customGlassesModels[savedGlasses].glassesModel.transform.position.x,
+            customGlassesModels[savedGlasses].glassesModel.transform.position.y, customGlassesModels[savedGlasses].glassesModel.transform.position.z);
+        glasses.transform.localRotation = Quaternion.Euler(-90, 0, -90);
+        glasses.transform.localScale = new Vector3(1f, 1f, 1f);
+        glasses.SetActive(true);
 
-        if (pomocna == 0)
+        if (savedGlasses == 0)
         {
             foreach (Transform glassesInCharacter in glassesParent)
             {
