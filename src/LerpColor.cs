@@ -90,15 +90,15 @@ public class LerpColor : MonoBehaviour {
 
         if(PlayerPrefs.GetInt("isDebug") == 0 || PlayerPrefs.GetInt("iGnoreDebugColor")==1 )
         {
-            float baby = (Time.time - starttime) * speed;
-            cam.backgroundColor = Color.Lerp(currentColor, theColors[color2], baby);
-            RenderSettings.fogColor = Color.Lerp(currentColor, theColors[color2], baby);
+            float lerpProgress = (Time.time - starttime) * speed;
+            cam.backgroundColor = Color.Lerp(currentColor, theColors[color2], lerpProgress);
+            RenderSettings.fogColor = Color.Lerp(currentColor, theColors[color2], lerpProgress);
         }
         else
         {
-            float baby = (Time.time - starttime) * speed;
-            cam.backgroundColor = Color.Lerp(currentColor, debugColor, baby);
-            RenderSettings.fogColor = Color.Lerp(currentColor, debugColor, baby);
+            float lerpProgress = (Time.time - starttime) * speed;
+            cam.backgroundColor = Color.Lerp(currentColor, debugColor, lerpProgress);
+            RenderSettings.fogColor = Color.Lerp(currentColor, debugColor, lerpProgress);
 
         }
        
