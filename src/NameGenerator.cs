@@ -32,7 +32,7 @@ public class NameGenerator : MonoBehaviour
         }
 
         int value = Random.Range(0, fullName.Count);
-        playerName.text = fullName[value].ToString();
+        playerName.text = fullName[value];
         enemyName = fullName[value];
 
     }
@@ -48,10 +48,10 @@ public class NameGenerator : MonoBehaviour
     {
 
         string firstname = firstnames[Random.Range(0, firstnames.Count)];
-        string sruname = surnames[Random.Range(0, surnames.Count)];
+        string surname = surnames[Random.Range(0, surnames.Count)];
 
-        string fullName = firstname + " " + sruname;
-        playerName.text = fullName.ToString();
+        string fullName = firstname + " " + surname;
+        playerName.text = fullName;
         return fullName;
     }
 

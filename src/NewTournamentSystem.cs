@@ -171,10 +171,10 @@ public class NewTournamentSystem : MonoBehaviour
         thePlayerCharacter.transform.localScale = new Vector3(-1,1,1);
         thePlayerCharacter.SetActive(true);
         animPlayerController = thePlayerParent.GetComponent<Animator>();
-        PlayerAnimController = thePlayerParent.gameObject;
+        PlayerAnimController = thePlayerParent;
 
-        currentCamera.Follow = (thePlayerParent.transform);
-        inBetweenCamera.Follow = (thePlayerParent.transform);
+        currentCamera.Follow = thePlayerParent.transform;
+        inBetweenCamera.Follow = thePlayerParent.transform;
 
         theCharacterAnimator = thePlayerCharacter.GetComponent<Animator>();
 
@@ -182,7 +182,7 @@ public class NewTournamentSystem : MonoBehaviour
         Debug.Log("spawnujem enemya sa pozicije " + spawningStartNumber);
 
         GameObject enemy1 =  Instantiate(newTournamentList.newtournamentModels[spawningStartNumber].enemyModel);
-        enemyName5.text = newTournamentList.newtournamentModels[spawningStartNumber].enemyName.ToString();
+        enemyName5.text = newTournamentList.newtournamentModels[spawningStartNumber].enemyName;
 
         enemy1.transform.parent = enemyParent1.transform;
 
@@ -196,7 +196,7 @@ public class NewTournamentSystem : MonoBehaviour
 
 
         GameObject enemy2 = Instantiate(newTournamentList.newtournamentModels[spawningStartNumber].enemyModel);
-        enemyName4.text = newTournamentList.newtournamentModels[spawningStartNumber].enemyName.ToString();
+        enemyName4.text = newTournamentList.newtournamentModels[spawningStartNumber].enemyName;
 
         enemy2.transform.parent = enemyParent2.transform;
 
@@ -210,7 +210,7 @@ public class NewTournamentSystem : MonoBehaviour
 
 
         GameObject enemy3 = Instantiate(newTournamentList.newtournamentModels[spawningStartNumber].enemyModel);
-        enemyName3.text = newTournamentList.newtournamentModels[spawningStartNumber].enemyName.ToString();
+        enemyName3.text = newTournamentList.newtournamentModels[spawningStartNumber].enemyName;
 
 
         enemy3.transform.parent = enemyParent3.transform;
@@ -224,7 +224,7 @@ public class NewTournamentSystem : MonoBehaviour
         spawningStartNumber++;
 
         GameObject enemy4 = Instantiate(newTournamentList.newtournamentModels[spawningStartNumber].enemyModel);
-        enemyName2.text = newTournamentList.newtournamentModels[spawningStartNumber].enemyName.ToString();
+        enemyName2.text = newTournamentList.newtournamentModels[spawningStartNumber].enemyName;
 
         enemy4.transform.parent = enemyParent4.transform;
 
@@ -244,7 +244,7 @@ public class NewTournamentSystem : MonoBehaviour
         enemy5.transform.localScale = new Vector3(-1, 1, 1);
         enemy5.SetActive(true);
 
-        enemyName1.text = newTournamentList.newtournamentModels[spawningStartNumber].enemyName.ToString();
+        enemyName1.text = newTournamentList.newtournamentModels[spawningStartNumber].enemyName;
 
         if (tournamentPosition < 6)
         {

@@ -9,13 +9,9 @@ public class WinLostMessage : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-        string text = "";
-
         // The integer overload excludes the maximum, so the index is 0 to 2.
         int random = Random.Range(0, texts.Length);
-		text = texts[random];
-
-        textField.text = text;
+        textField.text = texts[random];
 	}
 	// Update is called once per frame
 	void Update()
