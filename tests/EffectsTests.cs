@@ -7,7 +7,7 @@ using Xunit;
 public class EffectsTests : World
 {
     [Fact]
-    public void J9_CamerasFollowTheBallsSide_NamesShowNearThePlayer_PointerFollows()
+    public void CamerasFollowTheBallsSide_NamesShowNearThePlayer_PointerFollows()
     {
         var cameras = Rig.Make<CameraTrigger>();
         var names = Rig.Make<CanvasNames>(c => c.canvasCurrent = Rig.Hidden("Names"));
@@ -48,7 +48,7 @@ public class EffectsTests : World
     }
 
     [Fact]
-    public void J10_BackgroundLerpsToARandomColour_HLerpsToANewOne()
+    public void BackgroundLerpsToARandomColour_HLerpsToANewOne()
     {
         StartGame();
         var camera = UnityEngine.Object.FindObjectOfType<LerpColor>();
@@ -59,7 +59,7 @@ public class EffectsTests : World
     }
 
     [Fact]
-    public void J10_ColorChangeCohortShowsTheSavedColour_DebugHexColourWinsUnlessIgnored()
+    public void ColorChangeCohortShowsTheSavedColour_DebugHexColourWinsUnlessIgnored()
     {
         PlayerPrefs.SetInt("currentGameBackgroundColor", 2);
         StartGame("colorChange");
@@ -75,7 +75,7 @@ public class EffectsTests : World
     }
 
     [Fact]
-    public void J11_EmoticonsShowForTheirSideUnlessTheDebugSwitchHidesThem()
+    public void EmoticonsShowForTheirSideUnlessTheDebugSwitchHidesThem()
     {
         PlayerPrefs.SetInt("isDebug", 1);
         StartGame();
@@ -119,7 +119,7 @@ public class EffectsTests : World
     }
 
     [Fact]
-    public void J12_EnemyNameIsOneOfThePlayerNamesAndIsShown()
+    public void EnemyNameIsOneOfThePlayerNamesAndIsShown()
     {
         StartGame();
         string[] names = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "playernames.txt"));
@@ -129,7 +129,7 @@ public class EffectsTests : World
     }
 
     [Fact]
-    public void J13_NewCourtReplacesTheDefaultAndWrapsToTheFirst()
+    public void NewCourtReplacesTheDefaultAndWrapsToTheFirst()
     {
         var courts = Rig.Make<RandomCourt>(r => r.objectPool = new[] { Rig.Hidden("A"), Rig.Hidden("B"), Rig.Hidden("C") });
         courts.NewCourt(1);
@@ -144,7 +144,7 @@ public class EffectsTests : World
     }
 
     [Fact]
-    public void J14_SpinPulseGrowSqueezeThrowAndRopeMoveTheirObjects()
+    public void SpinPulseGrowSqueezeThrowAndRopeMoveTheirObjects()
     {
         var spin = Rig.Make<Rotate>(r => r.Xspeed = r.Zspeed = 0);
         var pulse = Rig.Make<ScaleDownscale>(s => s.LerpTime = 0.5f);
@@ -178,7 +178,7 @@ public class EffectsTests : World
     }
 
     [Fact]
-    public void J14_BandagesShowAWinLostTextAppearsAndTheNextTrophyStands()
+    public void BandagesShowAWinLostTextAppearsAndTheNextTrophyStands()
     {
         var body = Rig.Make<UnhideBandages>();
         foreach (string name in new[] { "Bandage01", "Bandage02", "Plaster" })

@@ -31,7 +31,7 @@ static class Rig
 public class GameplayTests : World
 {
     [Fact]
-    public void J2_TapAtTheNetSmashesForADollarAndTheTriggerClosesAfterThreeQuarters()
+    public void TapAtTheNetSmashesForADollarAndTheTriggerClosesAfterThreeQuarters()
     {
         PlayerPrefs.SetInt("currencyDollars", 5);
         PlayerPrefs.SetInt("dollarsInThisGame", 9);
@@ -61,7 +61,7 @@ public class GameplayTests : World
     }
 
     [Fact]
-    public void J3_DoubleTapCohort_TapOnGroundJumpsTapInTheAirSmashes()
+    public void DoubleTapCohort_TapOnGroundJumpsTapInTheAirSmashes()
     {
         StartGame("doubleTapSmash");
         var ground = Rig.Tagged("Ground");
@@ -95,7 +95,7 @@ public class GameplayTests : World
     }
 
     [Fact]
-    public void J4_EnemyKicksAfterAFifthOfASecondJumpsAndSmashesOnlyInTheMatch()
+    public void EnemyKicksAfterAFifthOfASecondJumpsAndSmashesOnlyInTheMatch()
     {
         StartGame();
         KickBall enemy = Scenes.Enemy;
@@ -127,7 +127,7 @@ public class GameplayTests : World
     }
 
     [Fact]
-    public void J4_EnemyFollowsTurnsAndLooksAtTheBall()
+    public void EnemyFollowsTurnsAndLooksAtTheBall()
     {
         StartGame();
         Scenes.Ball.transform.position = new Vector3(10, 5, 0);
@@ -158,7 +158,7 @@ public class GameplayTests : World
     [Theory]
     [InlineData(0, 5, 0)]
     [InlineData(2, 1, 1)]
-    public void J5_BallOnTheEnemySideWinsSavesProgressAndShowsTheTrophy(int position, int next, int tournamentsWon)
+    public void BallOnTheEnemySideWinsSavesProgressAndShowsTheTrophy(int position, int next, int tournamentsWon)
     {
         PlayerPrefs.SetInt("totalWins", 3);
         PlayerPrefs.SetInt("playerTournamentPosition", position);
@@ -177,7 +177,7 @@ public class GameplayTests : World
     }
 
     [Fact]
-    public void J5_BallOnThePlayerSideLosesAndSavesNothing_PointsInDestructionOrAfterAreIgnored()
+    public void BallOnThePlayerSideLosesAndSavesNothing_PointsInDestructionOrAfterAreIgnored()
     {
         StartGame();
         Tap();
@@ -193,7 +193,7 @@ public class GameplayTests : World
     }
 
     [Fact]
-    public void J6_TouchesCountPerSideAndResetWhenTheBallLeavesAConstraint()
+    public void TouchesCountPerSideAndResetWhenTheBallLeavesAConstraint()
     {
         StartGame();
         Tap();
@@ -222,7 +222,7 @@ public class GameplayTests : World
     }
 
     [Fact]
-    public void J7_WallsAndHitsShowEffectBuzzAndSoundThenTheBallTurnsBack()
+    public void WallsAndHitsShowEffectBuzzAndSoundThenTheBallTurnsBack()
     {
         StartGame();
         var normal = new Material();
@@ -262,7 +262,7 @@ public class GameplayTests : World
     }
 
     [Fact]
-    public void J7_FireBallBurnsAboveHundredAndGoesOutBelowEighty()
+    public void FireBallBurnsAboveHundredAndGoesOutBelowEighty()
     {
         var fire = Rig.Make<FireBall>();
         fire.fireEffect.enableEmission = false;
@@ -280,7 +280,7 @@ public class GameplayTests : World
     }
 
     [Fact]
-    public void J8_XKeyCrumblesTheCourt_ABallOnTheEnemyCrumblesNothingWithoutAHardSmash()
+    public void XKeyCrumblesTheCourt_ABallOnTheEnemyCrumblesNothingWithoutAHardSmash()
     {
         StartGame("crumblingCourts");
         var court = Rig.Make<DestroyCourt>(d =>
@@ -313,7 +313,7 @@ public class GameplayTests : World
     }
 
     [Fact]
-    public void J8_CourtPiecesBreakOnceFallAwayAndTheFatalBlowSlowsTime()
+    public void CourtPiecesBreakOnceFallAwayAndTheFatalBlowSlowsTime()
     {
         var low = Rig.Make<CourtDestruction>(c => c.destroyedCourtLow = Rig.Hidden("Low"));
         var ceiling = Rig.Make<CellingNextFloor>(c => c.cellingCollider = Rig.Hidden("Ceiling"));

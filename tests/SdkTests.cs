@@ -65,7 +65,7 @@ public class SdkTests : World, IDisposable
     }
 
     [Fact]
-    public void J24_StartInitsTracksAppOpenSetsUnitsAfterInitAndRetriesWithGrowingDelay()
+    public void StartInitsTracksAppOpenSetsUnitsAfterInitAndRetriesWithGrowingDelay()
     {
         Load(0);
         Assert.NotNull(Private(typeof(DalmevanTrackers), "_sessionId"));
@@ -93,7 +93,7 @@ public class SdkTests : World, IDisposable
     }
 
     [Fact]
-    public void J25_RewardedVideoRewardGivesTrueAndNotLoadedOrClosedGivesFalse()
+    public void RewardedVideoRewardGivesTrueAndNotLoadedOrClosedGivesFalse()
     {
         var results = new List<bool>();
         Load(0);
@@ -113,7 +113,7 @@ public class SdkTests : World, IDisposable
     }
 
     [Fact]
-    public void J26_InterstitialShowsWhenConditionsAllowAndOnlyToUnpaidPlayers()
+    public void InterstitialShowsWhenConditionsAllowAndOnlyToUnpaidPlayers()
     {
         int shown = 0, completed = 0;
         Action show = () => DalmevanAds.ShowInterstitial(() => completed++);
@@ -149,7 +149,7 @@ public class SdkTests : World, IDisposable
     }
 
     [Fact]
-    public void J27_BannerQueuedBeforeInitShowsAfterAndBackgroundFollowsIt()
+    public void BannerQueuedBeforeInitShowsAfterAndBackgroundFollowsIt()
     {
         var background = new GameObject("BannerBackground");
         background.AddComponent<BannerBackground>();
@@ -170,7 +170,7 @@ public class SdkTests : World, IDisposable
     }
 
     [Fact]
-    public void J28_MediationChoiceIsDrawnOnceAndKeptAcrossLaunches()
+    public void MediationChoiceIsDrawnOnceAndKeptAcrossLaunches()
     {
         MediationType drawn = DalmevanAds.GetCurrentMediation();
         Assert.Equal((int)drawn, PlayerPrefs.GetInt("DalmevanAds_MediationType", -1));
@@ -181,7 +181,7 @@ public class SdkTests : World, IDisposable
     }
 
     [Fact]
-    public void J28_ConditionsKeptByInitReplacedAndShownAsStateThenBannerAndInterstitialDisabled()
+    public void ConditionsKeptByInitReplacedAndShownAsStateThenBannerAndInterstitialDisabled()
     {
         Assert.Equal("Ads not initialized", DalmevanAds.GetAdConditionsState());
         DalmevanAds.SetInterstitialAdsDisplayConditions(0, 30, 3);
@@ -219,7 +219,7 @@ public class SdkTests : World, IDisposable
     [InlineData(1, 1, false, true)]
     [InlineData(1, 0, true, false)]
     [InlineData(0, 0, true, true)]
-    public void J28_ConsentFromStoredGdprAnswersIsGrantedRevokedOrLeft(int applicable, int consent, bool before, bool after)
+    public void ConsentFromStoredGdprAnswersIsGrantedRevokedOrLeft(int applicable, int consent, bool before, bool after)
     {
         PlayerPrefs.SetInt("DalmevanGDPR_Applicable", applicable);
         PlayerPrefs.SetInt("DalmevanGDPR_AdsConsent", consent);
@@ -232,7 +232,7 @@ public class SdkTests : World, IDisposable
     }
 
     [Fact]
-    public void J29_TrackerUrlCarriesParametersAndDataSourceAndAnUnansweredRequestIsLogged()
+    public void TrackerUrlCarriesParametersAndDataSourceAndAnUnansweredRequestIsLogged()
     {
         var log = CaptureLog();
         Load(0);
@@ -251,7 +251,7 @@ public class SdkTests : World, IDisposable
     }
 
     [Fact]
-    public void J29_GetReportsSuccessOrHttpError()
+    public void GetReportsSuccessOrHttpError()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -289,7 +289,7 @@ public class SdkTests : World, IDisposable
     }
 
     [Fact]
-    public void J30_MoPubWrapperLoadsEachUnitOnceAcrossAdTypes()
+    public void MoPubWrapperLoadsEachUnitOnceAcrossAdTypes()
     {
         Load(0);
         EngineHost.RunSeconds(0.5f);
@@ -303,7 +303,7 @@ public class SdkTests : World, IDisposable
     }
 
     [Fact]
-    public void J31_AdUnitsAreEmptyOnlyWhenNoTypeIsSet()
+    public void AdUnitsAreEmptyOnlyWhenNoTypeIsSet()
     {
         Assert.True(new AdUnits().IsEmpty());
         Assert.True(new AdUnits(null, "", null).IsEmpty());
@@ -311,7 +311,7 @@ public class SdkTests : World, IDisposable
     }
 
     [Fact]
-    public void J32_CohortIsDrawnOnceAndKeptAcrossLaunchesAndCustomEventsAreLogged()
+    public void CohortIsDrawnOnceAndKeptAcrossLaunchesAndCustomEventsAreLogged()
     {
         var log = CaptureLog();
         Load(0);

@@ -10,7 +10,7 @@ public class ShopTests : World
     static string Hat => Shop.currentCharacter.GetComponent<PlayerStuff>().hatsParent.GetChild(0).gameObject.name;
 
     [Fact]
-    public void J15_FirstRunSavesDefaultsAndLoadsTheSavedItems()
+    public void FirstRunSavesDefaultsAndLoadsTheSavedItems()
     {
         PlayerPrefs.SetInt("currentCustomCharacterSkin", 1);
         PlayerPrefs.SetInt("currentCustomHat", 1);
@@ -43,7 +43,7 @@ public class ShopTests : World
     [Theory]
     [InlineData("currencyOn", 9050, 3750, 4300, 7500, true)]
     [InlineData("", 6050, 2800, 3325, 6450, false)]
-    public void J15_CurrencyCohortWidensTheScrollsAndShowsPaidItems(string cohort, float characters, float balls, float glasses, float hats, bool paid)
+    public void CurrencyCohortWidensTheScrollsAndShowsPaidItems(string cohort, float characters, float balls, float glasses, float hats, bool paid)
     {
         StartGame(cohort);
         var scrolls = new[] { Shop.scrollIndexCharaters, Shop.scrollIndexBall, Shop.scrollIndexGlasses, Shop.scrollIndexHats };
@@ -52,7 +52,7 @@ public class ShopTests : World
     }
 
     [Fact]
-    public void J16_BrowsingShowsEachItemWithTheButtonsForItsUnlockWay()
+    public void BrowsingShowsEachItemWithTheButtonsForItsUnlockWay()
     {
         StartGame();
         Shop.NextCharacter(1);
@@ -95,7 +95,7 @@ public class ShopTests : World
     }
 
     [Fact]
-    public void J16_SelectingAnOwnedItemSavesItAndMarksItSelected()
+    public void SelectingAnOwnedItemSavesItAndMarksItSelected()
     {
         StartGame();
         foreach (string kind in new[] { "", "customSkinModels", "customHatsModels", "customGlassesModels", "ballSkins" })
@@ -141,7 +141,7 @@ public class ShopTests : World
         Shop.customHatsModels[1].needToUnlock, Shop.customGlassesModels[1].needToUnlock };
 
     [Fact]
-    public void J17_DollarsUnlockCharacterBallHatAndGlassesOnlyWhenEnough()
+    public void DollarsUnlockCharacterBallHatAndGlassesOnlyWhenEnough()
     {
         StartGame();
         Scenes.Game.IncreaseDollarAmount(19);
@@ -165,7 +165,7 @@ public class ShopTests : World
     }
 
     [Fact]
-    public void J18_RewardedVideoUnlocksEachKindOnlyWhenOneIsLoaded()
+    public void RewardedVideoUnlocksEachKindOnlyWhenOneIsLoaded()
     {
         StartGame();
         Assert.True(DalmevanSauce.IsRewardedVideoAvailable());
@@ -222,7 +222,7 @@ public class ShopTests : World
     [InlineData("Jump500times", "totalJumps", 500, "")]
     [InlineData("UseSuperSmash50times", "smatches", 2, "2/50")]
     [InlineData("UseSuperSmash100times", "smatches", 99, "99/100")]
-    public void J19_AchievementsUnlockAtLoadOrShowProgress(string rule, string key, int value, string progress)
+    public void AchievementsUnlockAtLoadOrShowProgress(string rule, string key, int value, string progress)
     {
         StartGame();
         PlayerPrefs.SetString("unlockType3", rule);

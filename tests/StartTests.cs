@@ -12,7 +12,7 @@ public class StartTests : World
     }
 
     [Fact]
-    public void J1_FirstTapStartsTheMatchAndJumpsWhenGrounded()
+    public void FirstTapStartsTheMatchAndJumpsWhenGrounded()
     {
         StartGame();
         Assert.False(Scenes.Game.matchStarted);

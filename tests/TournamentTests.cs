@@ -48,7 +48,7 @@ public class TournamentTests : World
     [InlineData(3, 8, 3, 5)]
     [InlineData(2, 9, 4, 5)]
     [InlineData(1, 10, 5, 5)]
-    public void J20_TournamentShowsThePlayerAtItsPositionThenGoesBackToSceneZero(int position, int wins, int parent, int first)
+    public void TournamentShowsThePlayerAtItsPositionThenGoesBackToSceneZero(int position, int wins, int parent, int first)
     {
         PlayerPrefs.SetInt("playerTournamentPosition", position);
         PlayerPrefs.SetInt("totalWins", wins);
@@ -89,7 +89,7 @@ public class TournamentTests : World
     }
 
     [Fact]
-    public void J21_TournamentScriptSwingsTheHingesThenFadesBackToSceneZero()
+    public void TournamentScriptSwingsTheHingesThenFadesBackToSceneZero()
     {
         Load(1);
         EngineHost.Frame();
@@ -121,7 +121,7 @@ public class TournamentTests : World
     }
 
     [Fact]
-    public void J21_ProgressBarAndTrophyScenes()
+    public void ProgressBarAndTrophyScenes()
     {
         PlayerPrefs.SetInt("totalTournamentsWon", 4);
         PlayerPrefs.SetInt("totalEnemiesToDefeat", 2);
@@ -151,7 +151,7 @@ public class TournamentTests : World
     }
 
     [Fact]
-    public void J22_RandomCharacterIsRevealedAfterTheCameraRun()
+    public void RandomCharacterIsRevealedAfterTheCameraRun()
     {
         var camera = new GameObject("MainCam", typeof(Camera));
         camera.AddComponent<LerpColor>().theColors = new[] { new Color(1, 1, 1) };
@@ -177,7 +177,7 @@ public class TournamentTests : World
     }
 
     [Fact]
-    public void J23_SceneFlowFromStartToMatchToTournament()
+    public void SceneFlowFromStartToMatchToTournament()
     {
         PlayerPrefs.SetInt("playerTournamentPosition", 6);
         var loaded = Loads();
@@ -201,7 +201,7 @@ public class TournamentTests : World
     [Theory]
     [InlineData("", 2)]
     [InlineData("newTournament", 3)]
-    public void J23_DoubleRewardScreenShowsTheDollarsThenLoadsTheNextScene(string cohort, int next)
+    public void DoubleRewardScreenShowsTheDollarsThenLoadsTheNextScene(string cohort, int next)
     {
         PlayerPrefs.SetString("DalmevanSauce_PlayerCohort", cohort);
         PlayerPrefs.SetInt("dollarsInThisGame", 7);
@@ -217,7 +217,7 @@ public class TournamentTests : World
     }
 
     [Fact]
-    public void J23_ShopNextSceneReloadsTheMatchAndOneRoundManagerIsKept()
+    public void ShopNextSceneReloadsTheMatchAndOneRoundManagerIsKept()
     {
         Load(1);
         var loaded = Loads();
