@@ -15,7 +15,7 @@ namespace Dalmevan.Sauce.Internal.Analytics.Trackers
         /// Both data-source suffixes start with '&amp;' because they are appended after the query
         /// string.
         /// </summary>
-        private const string DataSource = "&data_source=YOUR_DATA_SOURCE_TOKEN";
+        private const string DataSource = "&data_source=" + Token;
         private const string TokenCrossPromo = "YOUR_CROSS_PROMO_DATA_SOURCE_TOKEN";
         private const string DataSourceCrossPromo = "&data_source=" + TokenCrossPromo;
 
