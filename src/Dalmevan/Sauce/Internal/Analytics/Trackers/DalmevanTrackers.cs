@@ -49,13 +49,13 @@ namespace Dalmevan.Sauce.Internal.Analytics.Trackers
                 { "session_id", _sessionId },
                 { "voodoosauce_version", "3.5.0" }
             };
-            var api = new TrackersParams
+            var data = new TrackersParams
             {
                 event_name = eventName,
                 parameters = parameters
             };
             // Cross-promo events go to their own data source.
-            DalmevanTrackersAPI.Track(api, null, null, crosspromo: true);
+            DalmevanTrackersAPI.Track(data, null, null, crosspromo: true);
         }
 
         private static void TrackEvent(string eventName, Dictionary<string, string> parameters = null)
@@ -77,12 +77,12 @@ namespace Dalmevan.Sauce.Internal.Analytics.Trackers
             parameters.Add("idfa", _consent ? DalmevanGDPR.GetIDFA() : "no_consent_given");
             parameters.Add("__localisation", "true");
             
-            var api = new TrackersParams
+            var data = new TrackersParams
             {
                 event_name = eventName,
                 parameters = parameters
             };
-            DalmevanTrackersAPI.Track(api, null, null);
+            DalmevanTrackersAPI.Track(data, null, null);
         }
     }
 }
